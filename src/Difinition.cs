@@ -21,24 +21,24 @@ namespace evnonix
         /// 各種設定ファイル・ソフトのパス
         /// --------------------------------------------
         /// </summary>
-        public static string SETFILE      = START_DIR + @"\prinelor.properties";
+        public static string SETFILE      = START_DIR + "/prinelor.properties";
         /// <summary>
-        /// Directory paths end in a backslash so callers can append a bare file name directly.
+        /// Directory paths end in a slash so callers can append a bare file name directly.
         /// </summary>
-        public static string TASK_DIR     = START_DIR + @"\task\";
-        public static string HOLIDAY_DIR  = START_DIR + @"\holiday\";
+        public static string TASK_DIR     = START_DIR + "/task/";
+        public static string HOLIDAY_DIR  = START_DIR + "/holiday/";
         /// <summary>
         /// A bare file name with no directory, unlike the rooted paths around it; callers have to
         /// combine it with HOLIDAY_DIR themselves.
         /// </summary>
         public static string HOLIDAY_SUBFILE = "define";
 
-        public static string SKIN_DIR     = START_DIR + @"\skin\";
-        public static string SKIN_TMP     = START_DIR  + @"\sktmp\";
-        public static string IMG_COM      = START_DIR  + @"\img\common\";
-        public static string IMG_DIR      = START_DIR + @"\img\";
+        public static string SKIN_DIR     = START_DIR + "/skin/";
+        public static string SKIN_TMP     = START_DIR  + "/sktmp/";
+        public static string IMG_COM      = START_DIR  + "/img/common/";
+        public static string IMG_DIR      = START_DIR + "/img/";
 
-        public static string MEMO_DIR     = START_DIR  + @"\memo\";
+        public static string MEMO_DIR     = START_DIR  + "/memo/";
         /// <summary>
         /// Built from MEMO_DIR rather than START_DIR, so MEMO_DIR must be declared first for the
         /// same initialization-order reason.
@@ -56,7 +56,7 @@ namespace evnonix
         /// <summary>
         /// Rooted in START_DIR like the other paths, so it moves with the executable folder.
         /// </summary>
-        public static string HELPFILE     = START_DIR + @"\help\EVNONIX.HLP";
+        public static string HELPFILE     = START_DIR + "/help/EVNONIX.HLP";
 
         /// <summary>
         /// 曜日の表示名
@@ -114,7 +114,7 @@ namespace evnonix
         public static string IMG_LBL_HOLIDAY  = SKIN_DIR + "0012a.bmp";
 
         /// <summary>
-        /// Common images live under img\common and do not change with the skin.
+        /// Common images live under img/common and do not change with the skin.
         /// </summary>
         public static string IMG_PIC_KADO0    = IMG_COM + "k1.bmp";
         public static string IMG_PIC_KADO1    = IMG_COM + "k2.bmp";
@@ -146,18 +146,18 @@ namespace evnonix
         /// Image folders share the four-digit numbers of the matching SKIN_DIR bitmaps, so
         /// renumbering one set means renumbering the other.
         /// </summary>
-        public static string SKIN_PY          = IMG_DIR + "0001\\";
-        public static string SKIN_PM          = IMG_DIR + "0002\\";
-        public static string SKIN_NM          = IMG_DIR + "0003\\";
-        public static string SKIN_NY          = IMG_DIR + "0004\\";
-        public static string SKIN_MEMO        = IMG_DIR + "0005\\";
-        public static string SKIN_LIST        = IMG_DIR + "0006\\";
-        public static string SKIN_TIMER       = IMG_DIR + "0007\\";
-        public static string SKIN_SET         = IMG_DIR + "0008\\";
-        public static string SKIN_QUIT        = IMG_DIR + "0009\\";
-        public static string SKIN_TODAY       = IMG_DIR + "0010\\";
-        public static string SKIN_TASK        = IMG_DIR + "0011\\";
-        public static string SKIN_HOLI        = IMG_DIR + "0012\\";
+        public static string SKIN_PY          = IMG_DIR + "0001/";
+        public static string SKIN_PM          = IMG_DIR + "0002/";
+        public static string SKIN_NM          = IMG_DIR + "0003/";
+        public static string SKIN_NY          = IMG_DIR + "0004/";
+        public static string SKIN_MEMO        = IMG_DIR + "0005/";
+        public static string SKIN_LIST        = IMG_DIR + "0006/";
+        public static string SKIN_TIMER       = IMG_DIR + "0007/";
+        public static string SKIN_SET         = IMG_DIR + "0008/";
+        public static string SKIN_QUIT        = IMG_DIR + "0009/";
+        public static string SKIN_TODAY       = IMG_DIR + "0010/";
+        public static string SKIN_TASK        = IMG_DIR + "0011/";
+        public static string SKIN_HOLI        = IMG_DIR + "0012/";
 
         /// <summary>
         /// 完全透過色のキー定義

@@ -818,7 +818,7 @@ namespace evnonix
 				if(str.Length > 4)
 				{
 				
-					string[] tmp = str.Split('\\');	
+					string[] tmp = str.Split('/');	
 					
 					if(!changed)
 					{
@@ -832,7 +832,7 @@ namespace evnonix
 					// the path, not only the one in the file name.
 					string str2 = str.Replace("a.","b.");
 					string [] gazou = tmp[tmp.Length-1].Split('.');
-					//　例:\\IMG\\skin\\02＿スケジュール\a.bmp
+					//　例:/IMG/skin/02＿スケジュール/a.bmp
 					string fileName  =Difinition.SKIN_TMP+tmp[tmp.Length-2]+"a."+gazou[gazou.Length-1];
 					string fileName2  =Difinition.SKIN_TMP+tmp[tmp.Length-2]+"b."+gazou[gazou.Length-1];
 					// ファイルが存在しない場合はコピーしない
