@@ -432,7 +432,7 @@ namespace evnonix
 		private void txt_memo_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 		{
 			// Ctrl+S saves and closes the same way as button 0.
-			if ( e.Control && ( Difinition.KEY_S ==  e.KeyValue) ) {
+			if ( e.Control && ( Difinition.KEY_S ==  (int)e.KeyCode) ) {
 				writeTaskFile();
 				formMe.invisible();
 				Close();

@@ -864,7 +864,7 @@ namespace evnonix
 			if(e.Control == true)
 			{
 				// Ctrl plus KEY_S closes the form the same way as the close button.
-				if(Difinition.KEY_S == e.KeyValue)
+				if(Difinition.KEY_S == (int)e.KeyCode)
 				{
 					//フォームが閉じられるイベントを通知
 					this.formMe.invisible();

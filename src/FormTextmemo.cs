@@ -399,7 +399,7 @@ namespace evnonix
         private void txt_memo_KeyDown(object sender, KeyEventArgs e)
         {
             // Ctrl+S saves and closes, the same as the close button.
-            if (e.Control && (Difinition.KEY_S == e.KeyValue))
+            if (e.Control && (Difinition.KEY_S == (int)e.KeyCode))
             {
                 this.memoTable.save(this.txt_memo.Text);
                 this.formMe.invisible();

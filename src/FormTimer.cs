@@ -798,7 +798,7 @@ namespace evnonix
             // Only Ctrl combinations are handled. Other keys fall through to normal text entry.
             if (e.Control)
             {
-                if (Difinition.KEY_S == e.KeyValue)
+                if (Difinition.KEY_S == (int)e.KeyCode)
                 {
                     // This does the same as the Start button: the four digits are joined and
                     // passed with the memo.
@@ -807,7 +807,7 @@ namespace evnonix
                     this.formMe.invisible();
                     Close();
                 }
-                else if (Difinition.KEY_Q == e.KeyValue)
+                else if (Difinition.KEY_Q == (int)e.KeyCode)
                 {
                     this.timerTable.stopTimer();
                     this.formMe.invisible();

@@ -358,9 +358,9 @@ namespace evnonix {
         }
 
         private void txt_memo_KeyDown(object o, KeyEventArgs k) {
-            // KEY_S is compared with the raw key code, and only a press with Ctrl held closes the
-            // window.
-            if (k.Control && Difinition.KEY_S == k.KeyValue) {
+            // KEY_S is compared with the key code without modifiers (Mono puts them in KeyValue),
+            // and only a press with Ctrl held closes the window.
+            if (k.Control && Difinition.KEY_S == (int)k.KeyCode) {
                 this.formMe.invisible();
                 this.Close();
             }
