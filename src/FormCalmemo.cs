@@ -69,7 +69,6 @@ namespace evnonix
 		/// </summary>
 		private void InitializeComponent()
 		{
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 12);
 			this.ClientSize = new System.Drawing.Size(292, 273);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
 			this.Name = "FormCalmemo";

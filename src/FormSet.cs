@@ -124,7 +124,6 @@ namespace evnonix
 			// 
 			// FormSet
 			// 
-			this.AutoScaleBaseSize = new System.Drawing.Size(5, 12);
 			this.ClientSize = new System.Drawing.Size(300, 700);
 			this.Controls.Add(this.pictureBox2);
 			this.Controls.Add(this.pictureBox1);

@@ -387,7 +387,6 @@ namespace evnonix
 
         private void InitializeComponent()
         {
-            base.AutoScaleBaseSize = new Size(5, 12);
             base.ClientSize = new Size(0x124, 0x111);
             base.FormBorderStyle = FormBorderStyle.None;
             base.Name = "FormTextmemo";

@@ -48,7 +48,6 @@ namespace evnonix {
         private System.ComponentModel.Container components;
 
         private void InitializeComponent() {
-            this.AutoScaleBaseSize = new System.Drawing.Size(5, 12);
             this.ClientSize = new System.Drawing.Size(292, 273);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.None;
             this.Name = "FormAlarm";
