@@ -731,7 +731,6 @@ namespace evnonix
 			this.formMe.appear();
 
 			//ちらつきが消える
-			this.SetStyle(ControlStyles.DoubleBuffer, true);
 			this.SetStyle(ControlStyles.UserPaint, true);
 			this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
 		}//メソッド
