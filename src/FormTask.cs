@@ -684,6 +684,12 @@ namespace evnonix
 		{
 			string day="";
 
+			// With no entries there is nothing to page to, so the list stays as it is.
+			if(this.arrDayList.Count == 0)
+			{
+				return;
+			}
+
 			if(updown == 0)
 			{
 				// Paging back moves ROWSIZE entries before the first shown row, or to the oldest
@@ -704,8 +710,7 @@ namespace evnonix
 			{
 				// Paging forward starts at TASK_INDEX + ROWSIZE, or at the last entry when that
 				// would run past the list. With TASK_INDEX 10, ROWSIZE 7 and 20 entries, the new
-				// first row is index 17. The list must hold at least one entry, because index 0 or
-				// Count-1 is read.
+				// first row is index 17.
 				if((this.TASK_INDEX+this.ROWSIZE) >= this.arrDayList.Count)
 				{
 					day = (string)this.arrDayList[this.arrDayList.Count-1];

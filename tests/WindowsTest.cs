@@ -73,6 +73,18 @@ namespace evnonix.Tests
         }
 
         [Fact]
+        public void ScheduleListWithNoNotesStaysOpenWhenPaged()
+        {
+            FormTask f = Show(new FormTask(100, 100, 0.9));
+            Click(Get<PictureBox[]>(f, "btn_move")[0]);
+            Click(Get<PictureBox[]>(f, "btn_move")[1]);
+            Assert.False(f.IsDisposed);
+            Assert.Empty(f.Controls.OfType<RichTextBox>());
+            Click(Get<PictureBox[]>(f, "btn_decide")[0]);
+            Assert.True(f.IsDisposed);
+        }
+
+        [Fact]
         public void FreeMemoShowsSavesAndDeletes()
         {
             Write("memo/memo", "買い物");
