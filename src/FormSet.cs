@@ -940,6 +940,8 @@ namespace evnonix
 			fd.ShowColor = false;
 			fd.Font = Common.getBasicFont(initializer.getValue(Difinition.BASIC_FONT).Split(','));
 			fd.MinSize = 4;
+			// Mono raises MaxSize to MinSize when MinSize is set alone, leaving no sizes to list.
+			fd.MaxSize = 72;
 			
 			if(fd.ShowDialog()==DialogResult.OK)
 			{

@@ -162,6 +162,32 @@ namespace evnonix.Tests
         }
 
         [Fact]
+        public void SettingsSaveAnotherFontFamily()
+        {
+            FormSet f = Show(new FormSet(100, 100, 0.9));
+            string picked = null;
+            var chooser = new Timer { Interval = 200 };
+            chooser.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(d => d.GetType().Name == "DialogForm");
+                if (dialog == null) return;
+                chooser.Stop();
+                // Mono's font dialog adds its lists as size, style, then font family.
+                ListBox families = dialog.Controls.OfType<ListBox>().Last();
+                int i = families.SelectedIndex == 0 ? 1 : 0;
+                picked = families.GetItemText(families.Items[i]);
+                families.SelectedIndex = i;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            };
+            chooser.Start();
+            Click(f.Controls.OfType<Button>().Single(b => b.Text == "変更"));
+            chooser.Stop();
+            Click(Get<PictureBox>(f, "pictureBox1"));
+
+            Assert.StartsWith(picked + ",", new Initializer(Dir + "/prinelor.properties").getValue(Difinition.BASIC_FONT));
+        }
+
+        [Fact]
         public void SettingsCancelWritesNothing()
         {
             byte[] before = File.ReadAllBytes(Dir + "/prinelor.properties");
