@@ -80,9 +80,9 @@ namespace evnonix
 					Color tmp = BITMAP.GetPixel(j,i);
 
 					if(!tmp.ToString().Equals(_clr.ToString())){
-						_b.SetPixel(j,i,tmp);
-					}else{
 						_b.SetPixel(j,i,front);
+					}else{
+						_b.SetPixel(j,i,tmp);
 					}
 				}
 			}

@@ -98,6 +98,10 @@ namespace evnonix.Tests
             Assert.Equal(Color.FromArgb(255, 0, 255).ToArgb(), painted.GetPixel(0, 0).ToArgb());
             Assert.Equal(Color.Red.ToArgb(), painted.GetPixel(1, 0).ToArgb());
 
+            Bitmap text = ic.convertBitmap(Color.Blue);
+            Assert.Equal(Color.FromArgb(255, 0, 255).ToArgb(), text.GetPixel(0, 0).ToArgb());
+            Assert.Equal(Color.Blue.ToArgb(), text.GetPixel(1, 0).ToArgb());
+
             Bitmap two = ic.convertBitmap(Color.Blue, Color.Green);
             Assert.Equal(Color.Green.ToArgb(), two.GetPixel(0, 0).ToArgb());
             Assert.Equal(Color.Blue.ToArgb(), two.GetPixel(1, 0).ToArgb());
