@@ -178,9 +178,13 @@ namespace evnonix {
 		//	角を丸める。
 		private void setRoundRect(){
 			// Corner radius is fixed at 15 px. The region is rebuilt from the current size, so the
-			// region must be reset after every resize.
+			// region must be reset after every resize. FromHrgn copies the handle's region, so the
+			// handle and the region replaced are released here.
 			IntPtr hrgn = CreateRoundRectRgn(0, 0, FORM.Width , FORM.Height , 15 , 15);
+			Region old = FORM.Region;
 			FORM.Region = Region.FromHrgn(hrgn);
+			FORM.Region.ReleaseHrgn(hrgn);
+			if(old != null) old.Dispose();
 		
 		}
 	}
