@@ -742,11 +742,11 @@ namespace evnonix
             //idx2==0：上矢印　idx2==1：下矢印
             if (idx2 == 0)
             {
-                changeNumber(idx1, -1, max);
+                changeNumber(idx1, 1, max);
             }
             else
             {
-                changeNumber(idx1, 1, max);
+                changeNumber(idx1, -1, max);
             }
         }
 

@@ -108,15 +108,14 @@ namespace evnonix.Tests
             FormTimer f = Show(new FormTimer(100, 100, 0.9));
             Label[] digits = Get<Label[]>(f, "lbl_time");
             Assert.Equal("アラーム （ＯＦＦ）", Get<Label>(f, "lbl_title").Text);
-            // Arrow names are digit index then 0 (upper, -1) or 1 (lower, +1).
-            Click(Named<PictureBox>(f, "01"));
+            // Arrow names are digit index then 0 (upper, +1) or 1 (lower, -1).
+            Click(Named<PictureBox>(f, "00"));
             Assert.Equal("1", digits[0].Text);
             Click(Named<PictureBox>(f, "00"));
-            Click(Named<PictureBox>(f, "00"));
             Assert.Equal("2", digits[0].Text);
-            Click(Named<PictureBox>(f, "30"));
+            Click(Named<PictureBox>(f, "31"));
             Assert.Equal("9", digits[3].Text);
-            Click(Named<PictureBox>(f, "21"));
+            Click(Named<PictureBox>(f, "20"));
             Get<RichTextBox>(f, "txt_memo").Text = "会議室へ";
             Click(Get<PictureBox[]>(f, "btn_decide")[0]);
 
