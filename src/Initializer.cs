@@ -10,14 +10,15 @@ namespace evnonix
 	public class Initializer :System.Collections.Hashtable{
 		/// <summary>
 		/// Reads key=value lines as Shift_JIS (code page 932). A line is skipped when it has one
-		/// character or fewer, or when its second character is '#'.
+		/// character or fewer, or when its first character is '#'.
 		/// </summary>
 		public Initializer(string initfile){
+			StreamReader fo = null;
 			try {
-				StreamReader fo = new StreamReader ( initfile , Encoding.GetEncoding(932) );
+				fo = new StreamReader ( initfile , Encoding.GetEncoding(932) );
 				string tmp;
 				while ( (tmp = fo.ReadLine () ) != null ){
-					if ( tmp.Length > 1 && ! (tmp.Substring(1 , 1 ).Equals ( "#" ) ) && ! ( tmp.Equals("")) &&  ( tmp != null )){
+					if ( tmp.Length > 1 && ! (tmp.Substring(0 , 1 ).Equals ( "#" ) ) && ! ( tmp.Equals("")) &&  ( tmp != null )){
 						string[] dt = new string[2]; // 面倒だけど非コメント行だけ取ってくるのさ
 						dt = tmp.Split('=');
 						// Only the first two '=' pieces are used, so text after a second '=' is
@@ -26,9 +27,10 @@ namespace evnonix
 						this.Add(dt[0].Trim() , dt[1].Trim()); // =前後の空白は消しちゃうさ
 					}
 				}
-				fo.Close();
 			}catch(System.Exception e){
 				throw new Error ( e ) ;
+			}finally{
+				if ( fo != null ) fo.Close();
 			}
 		}
 

@@ -20,7 +20,7 @@ namespace evnonix.Tests
         [Fact]
         public void InitializerTrimsSkipsAndSavesLines()
         {
-            Write("set", "KEY1 = 値 one\n;#comment\nx\n\nKEY2=b\n");
+            Write("set", "KEY1 = 値 one\n#KEY3=comment\nx\n\nKEY2=b\n");
             Initializer init = new Initializer(Dir + "/set");
             Assert.Equal(2, init.Count);
             Assert.Equal("値 one", init.getValue("KEY1"));
