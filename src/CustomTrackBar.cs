@@ -191,12 +191,11 @@ namespace evnonix
         }
 
         /// <summary>
-        /// memoriSet already raises ValueChanged, so one click raises it twice.
+        /// memoriSet raises ValueChanged, once a click.
         /// </summary>
         private void trackBar_Click(object sender, EventArgs e)
         {
             this.memoriSet(sender, e);
-            this.OnValueChanged(EventArgs.Empty);
         }
 
         /// <summary>

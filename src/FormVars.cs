@@ -209,8 +209,9 @@ namespace evnonix {
             this.txt_memo.Text = "Prinelor Calendar" + Environment.NewLine + "Version 0.9(β版)" + Environment.NewLine + Environment.NewLine +
                                  "alnenex・ラボホームページ↓" + Environment.NewLine + "http://www.calendar-lab.example" + Environment.NewLine + Environment.NewLine +
                                  "Copyright 2006- Prinelor labo.";
-            // Ctrl+S is handled here on the text label as an extra way to close the window.
-            txt_memo.KeyDown += new KeyEventHandler(txt_memo_KeyDown);//インチキ仕様
+            // Ctrl+S is an extra way to close the window; a Label takes no focus, so the form
+            // handles it.
+            this.KeyDown += new KeyEventHandler(txt_memo_KeyDown);//インチキ仕様
 
 
             Point location = new Point(0, 0);

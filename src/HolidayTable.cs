@@ -21,14 +21,17 @@ namespace evnonix
 			}
 			StreamReader sr = new StreamReader ( fname ,Encoding.GetEncoding(932)) ;
 			string linestr;
-			while ( (linestr = sr.ReadLine () ) != null ) {
-				string[] datas = new string[2];
-				datas = linestr.Split ( ',' );	//	ハッシュマップに詰める
-				// Each line must be "key,value"; a line without a comma throws, and a repeated key
-				// throws too.
-				this.Add ( datas[0] , datas[1] );
+			try {
+				while ( (linestr = sr.ReadLine () ) != null ) {
+					string[] datas = new string[2];
+					datas = linestr.Split ( ',' );	//	ハッシュマップに詰める
+					// Each line must be "key,value"; a line without a comma throws, and a repeated
+					// key throws too. The file is closed either way.
+					this.Add ( datas[0] , datas[1] );
+				}
+			} finally {
+				sr.Close ();
 			}
-			sr.Close ();
 		}
 
 		//	指定した日が、holiday.hoiday にあるかどうか調べる

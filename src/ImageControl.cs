@@ -125,6 +125,7 @@ namespace evnonix
 
 				//	Graphicsクラスを介して、sourceImageの画像を書きロード
 				_g.DrawImage( BITMAP, 0, 0, w, h );
+				_g.Dispose();
 
 				//	最後に返す
 				return _bmp;
